@@ -43,7 +43,11 @@ public static class Program
 				StageHost.Drag(words[1], Number(words[2]), Number(words[3]));
 				break;
 			case "call":
-				StageHost.Call(words[1], words[2], words.Skip(3).ToArray());
+				var result = StageHost.Call(words[1], words[2], words.Skip(3).ToArray());
+				if (result != null && !(result is System.Collections.IEnumerator))
+				{
+					Console.WriteLine("= " + result);
+				}
 				break;
 			case "wait":
 				StageHost.Wait(Number(words[1]));

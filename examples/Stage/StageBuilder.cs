@@ -27,7 +27,7 @@ public static class StageBuilder
 		"screen_choco_off_0", "screen_choco_off_1", "screen_choco_off_2", "screen_choco_off_3", "clear_sign",
 		"error_sign", "kitchen_register_1", "up_register_open", "ending", "btn_alpha_on_0", "btn_alpha_on_1",
 		"menu.obj", "menu.hint_popup", "joint.obj", "log.obj", "tool.action.btn_tap", "tool.action.btn_back",
-		"tool.action.btn_close",
+		"tool.action.btn_close", "screen.blocker", "ui.blocker",
 	};
 
 	/// <summary>
@@ -309,7 +309,6 @@ public static class StageBuilder
 				{
 					obj.AddComponent<Collider>().size = new Vector3(1e6f, 1e6f, 1f);
 				}
-				obj.SetActive(false);
 				break;
 			case "ui":
 				Fill(obj.AddComponent<BtnManager>(), "ui.", manager);

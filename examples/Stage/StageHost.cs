@@ -153,7 +153,7 @@ public static class StageHost
 		text.Append("name: " + Or(ui.tool.bottom.name_labels.text) + "\n");
 		text.Append("text: " + Or(ui.text.text_labels.text).Replace("\n", "\\n") + "\n");
 		text.Append("log: " + Or(ui.log.label_log.text).Replace("\n", "\\n") + "\n");
-		text.Append("panels:" + (ui.menu.obj.activeSelf ? " menu" : string.Empty) + (ui.menu.hint_popup.activeSelf ? " hint-popup" : string.Empty)
+		text.Append("panels:" + (ui.menu.obj.activeSelf ? " menu (stage " + ui.menu.st_num_10.text + ui.menu.st_num_01.text + ")" : string.Empty) + (ui.menu.hint_popup.activeSelf ? " hint-popup" : string.Empty)
 			+ (ui.joint.obj.activeSelf ? " joint (stage " + ui.joint.st_num_10.text + ui.joint.st_num_01.text + ")" : string.Empty)
 			+ (ui.log.obj.activeSelf ? " back-log" : string.Empty) + "\n");
 		return text.ToString();
