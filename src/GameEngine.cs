@@ -580,6 +580,7 @@ public class GameEngine : MonoBehaviour {
 
 		if (mode == "scroll")
 		{
+			TextLog(text_event, text_num);
 			yield return StartCoroutine(ui.text.TextScrollShow(label, text_event, text_num));
 		}
 		else if (mode == "skip")

@@ -24,7 +24,7 @@ public class Gimmic_Tenkey : MonoBehaviour
 		} else if(num == 101){
 			TenkeyReset ();
 		} else {
-			if (input_cnt <= this.input_max) {
+			if (input_cnt < this.input_max) {
 				this.input_cnt++;
 				this.input_text += num;
 				NumberDisplay ();

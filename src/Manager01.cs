@@ -1259,7 +1259,7 @@ public class Manager01 : GameManager
 	//ナプキンを使う
 	public void UetNapkin_01 ()
 	{
-		if (item.item_state.Contains ("item4")) {
+		if (item.item_state.Contains ("Item4")) {
 			ItemUse (4);
 			PlayerPrefs.SetString ("item4", "use");
 		}
@@ -1279,7 +1279,7 @@ public class Manager01 : GameManager
 	//USBを使う
 	public void UsePieceChoco_02 ()
 	{
-		if (item.item_state.Contains ("item19")) {
+		if (item.item_state.Contains ("Item19")) {
 			ItemUse (19);
 			PlayerPrefs.SetString ("item19", "use");
 			UpscreenShow ("item_usb_02");

@@ -56,6 +56,14 @@ public class Manager04:GameManager
         {
             gname_2d = obj2d.name;
         }
+
+        if (gname.Contains("St04_Btn_Alpha_"))
+        {
+            AudioController.Play("stage_tenkey");
+            int num = int.Parse(gname.Replace("St04_Btn_Alpha_", string.Empty));
+            num--;
+            StartCoroutine(ShelfInput(num));
+        }
     }
 
     public override void LocationEvent(int screen_num)
@@ -100,7 +108,7 @@ public class Manager04:GameManager
         shelf_input_screw[num].SetActive(false);
         screw_cnt++;    
 
-        if(item.item_state.Contains("item10") == true)
+        if(item.item_state.Contains("Item10") == true)
         {
             if (screw_cnt == 4)
             {
@@ -130,7 +138,7 @@ public class Manager04:GameManager
 
     public void UseMold_01()
     {
-        if (item.item_state.Contains("item11") == true)
+        if (item.item_state.Contains("Item11") == true)
         {
             ItemUse(11);
             PlayerPrefs.SetString("item11", "use");
@@ -148,7 +156,7 @@ public class Manager04:GameManager
 
     public void UseMold_02()
     {
-        if (item.item_state.Contains("item12") == true)
+        if (item.item_state.Contains("Item12") == true)
         {
             ItemUse(12);
             PlayerPrefs.SetString("item12", "use");
@@ -170,7 +178,7 @@ public class Manager04:GameManager
 
     public void UseAlphaChoco_01()
     {
-        if (item.item_state.Contains("item13") == true)
+        if (item.item_state.Contains("Item13") == true)
         {
             ItemUse(13);
             PlayerPrefs.SetString("item13", "use");

@@ -15,8 +15,7 @@ public class ScreenBrightness {
 	//画面の明るさの変更
 	public static void SetBrightness(float val) {
 		if(androidJavaObject != null) {
-			// The val argument is not passed to the Java call.
-			androidJavaObject.CallStatic("setBrightness");
+			androidJavaObject.CallStatic("setBrightness", val);
 		}
 	}
 	//画面の明るさの取得

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the UI panels. InitUI sets up only the fade, toolbar and hint panels.
+/// Holds the UI panels. InitUI sets up the fade, toolbar, hint, menu and joint panels.
 /// </summary>
 public class UIManager : MonoBehaviour
 {
@@ -34,5 +34,7 @@ public class UIManager : MonoBehaviour
 		fade.Init();
 		tool.Init();
 		hint.Init();
+		menu.Init();
+		joint.Init();
 	}
 }
