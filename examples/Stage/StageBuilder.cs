@@ -106,9 +106,12 @@ public static class StageBuilder
 			stage01.suidcase_dial.answer_text = "123";
 			stage01.suidcase_dial.input_max = 10;
 			stage01.answer_position = "012345678";
-			// The box starts with its first two chocolates swapped.
-			stage01.chocobox_choco[0].GetComponent<SpriteRenderer>().sprite = stage01.chocobox_choco[1].GetComponent<SpriteController>().sprite[0];
-			stage01.chocobox_choco[1].GetComponent<SpriteRenderer>().sprite = stage01.chocobox_choco[0].GetComponent<SpriteController>().sprite[0];
+			// Slot i shows chocolate i, but the first two are swapped.
+			for (int i = 0; i < stage01.chocobox_choco.Length; i++)
+			{
+				stage01.chocobox_choco[i].GetComponent<SpriteRenderer>().sprite
+					= stage01.chocobox_choco[i].GetComponent<SpriteController>().sprite[i < 2 ? 1 - i : i];
+			}
 		}
 		else if (manager is Manager04 stage04)
 		{
@@ -358,9 +361,9 @@ public static class StageBuilder
 					chara.setting.Add(new UI_Character.Character
 					{
 						name = speaker.ToString(), tag = speaker,
-						left = Child(obj, "chara." + speaker + ".left").AddComponent<UI2DSprite>(),
-						right = Child(obj, "chara." + speaker + ".right").AddComponent<UI2DSprite>(),
-						center = Child(obj, "chara." + speaker + ".center").AddComponent<UI2DSprite>(),
+						left = Portrait(obj, speaker + ".left"),
+						right = Portrait(obj, speaker + ".right"),
+						center = Portrait(obj, speaker + ".center"),
 					});
 				}
 				break;
@@ -397,19 +400,29 @@ public static class StageBuilder
 				obj.AddComponent<TweenAlpha>();
 				break;
 			case "st02_tenkey":
-				Sprites(obj, 2);
+				Sprites(obj, field, 2);
 				break;
 			case "up_board_choco_01":
-				Sprites(obj, 3);
+				Sprites(obj, field, 3);
 				break;
 			case "chocobox_choco":
-				Sprites(obj, 9);
+				Sprites(obj, field, 9);
 				break;
 			case "display_num":
 			case "input_objs":
-				Sprites(obj, 10);
+				Sprites(obj, field, 10);
 				break;
 		}
+	}
+
+	/// <summary>
+	/// Portraits start hidden.
+	/// </summary>
+	static UI2DSprite Portrait(GameObject chara, string name)
+	{
+		var portrait = Child(chara, "chara." + name).AddComponent<UI2DSprite>();
+		portrait.enabled = false;
+		return portrait;
 	}
 
 	static GameObject Fade(GameObject obj, Color start, Color end)
@@ -421,13 +434,16 @@ public static class StageBuilder
 		return obj;
 	}
 
-	static void Sprites(GameObject obj, int count)
+	/// <summary>
+	/// The placeholders of one field share their sprites' names, as they share the sprites.
+	/// </summary>
+	static void Sprites(GameObject obj, string field, int count)
 	{
 		var controller = obj.AddComponent<SpriteController>();
 		controller.sprite = new List<Sprite>();
 		for (int i = 0; i < count; i++)
 		{
-			controller.sprite.Add(new Sprite { name = obj.name + "_sprite_" + i });
+			controller.sprite.Add(new Sprite { name = field + "_" + i });
 		}
 		Need<SpriteRenderer>(obj).sprite = controller.sprite[0];
 	}
