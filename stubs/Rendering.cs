@@ -42,15 +42,12 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-
 		public void Clear()
 		{
 		}
 
 		public void Play()
 		{
-			isPlaying = true;
 			Debug.Log("effect: " + name + " at " + transform.position);
 		}
 	}

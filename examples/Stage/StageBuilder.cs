@@ -157,7 +157,7 @@ public static class StageBuilder
 		var obj = Child(screen, name);
 		obj.transform.localPosition = new Vector3(3f * slot, 0f, 0f);
 		obj.AddComponent<SpriteRenderer>();
-		obj.AddComponent<Collider>().enabled = !untouchable.Contains(name) || manager is Manager04;
+		obj.AddComponent<Collider>();
 	}
 
 	static GameObject Child(GameObject parent, string name)

@@ -186,7 +186,7 @@ public class GimmickTests : StageTest
 		Tap("truffle_choco_01");
 		var effect = Obj("TouchEffect.effect");
 		Assert.Equal(Obj("truffle_choco_01").transform.position, effect.transform.position);
-		Assert.True(effect.GetComponent<ParticleSystem>().isPlaying);
+		Assert.EndsWith("effect: TouchEffect.effect at " + effect.transform.position, Output.TrimEnd());
 
 		var front = Obj("RenderFrontThanNGUI");
 		Assert.Equal(4000, front.GetComponent<Renderer>().material.renderQueue);

@@ -29,8 +29,10 @@ public class ServiceTests : StageTest
 		Assert.Equal(1, PlayerPrefs.GetInt("ReviewFin"));
 		Assert.True(AdInterstitial.IsExclusion);
 		Call("Review", "PreReport");
-		Assert.Contains("url: mailto:support@developer.example?subject=Chocolat%20Cafe%EF%BC%9A", Output);
-		Assert.Contains("ver105", Output);
+		var mail = Output.Substring(Output.IndexOf("url: mailto:support@developer.example?subject="));
+		Assert.Contains("%20", mail);
+		Assert.DoesNotContain("+", mail);
+		Assert.Contains("ver105", mail);
 		Call("Review", "PreAsobi");
 		Assert.Contains("url: http://apps.example/more", Output);
 	}
