@@ -58,6 +58,7 @@ public static class StageBuilder
 	static readonly string[] rooms = { "Common_Refrige", "Common_Suitcase", "Common_Register_02" };
 
 	static GameManager manager;
+	static ItemSetting item_setting;
 	static int placed;
 
 	/// <summary>
@@ -71,6 +72,7 @@ public static class StageBuilder
 			return null;
 		}
 		placed = 0;
+		item_setting = Load<ItemSetting>("ItemSetting.json");
 		manager = (GameManager)new GameObject(type.Name).AddComponent(type);
 		manager.stage_text = Load<List<TextEvent>>("StageText.json");
 		Fill(manager, string.Empty, manager);
@@ -268,11 +270,6 @@ public static class StageBuilder
 		var obj = new GameObject(name);
 		obj.transform.position = new Vector3(3f * placed++, 0f, 0f);
 		var component = type == null ? null : obj.AddComponent(type);
-		if (field == "screen_set")
-		{
-			// The views stand far apart, so their room objects never overlap.
-			obj.transform.position = new Vector3(100f * placed, 1000f, 0f);
-		}
 		Dress(obj, field, owner);
 		obj.SetActive(!hidden.Contains(name));
 		if (component != null && type.Assembly == typeof(GameEngine).Assembly)
@@ -302,6 +299,10 @@ public static class StageBuilder
 			case "ui_camera":
 				obj.AddComponent<Camera>();
 				break;
+			case "screen_set":
+				// The views stand far apart, so their room objects never overlap.
+				obj.transform.position = new Vector3(100f * placed, 1000f, 0f);
+				break;
 			case "blocker":
 				obj.transform.position = new Vector3(0f, 0f, -1f);
 				if (owner is UIManager)
@@ -325,7 +326,7 @@ public static class StageBuilder
 				}
 				obj.transform.position = new Vector3(0f, 2000f, 0f);
 				var views = new List<string>(rooms);
-				foreach (var item in Load<ItemSetting>("ItemSetting.json").data)
+				foreach (var item in item_setting.data)
 				{
 					views.Add(item.sprite_name);
 				}
@@ -334,13 +335,12 @@ public static class StageBuilder
 					Child(obj, views[i]).transform.localPosition = new Vector3(10f * i, 500f, 0f);
 				}
 				var blocker = Child(obj, "Blocker");
-				blocker.transform.localPosition = new Vector3(0f, 0f, -1f);
-				blocker.AddComponent<Collider>().size = new Vector3(1e6f, 1e6f, 1f);
+				Dress(blocker, "blocker", owner);
 				blocker.SetActive(false);
 				obj.GetComponent<UpscreenManager>().blocker = blocker;
 				break;
 			case "item":
-				obj.GetComponent<ItemManager>().item_setting = Load<ItemSetting>("ItemSetting.json");
+				obj.GetComponent<ItemManager>().item_setting = item_setting;
 				break;
 			case "item_box":
 				obj.AddComponent<Collider2D>();
