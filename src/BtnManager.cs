@@ -54,7 +54,7 @@ public class BtnManager : MonoBehaviour
 	public void BtnClose() {
 		AudioController.Play("btn_close");
 		if(!btn_limiter) {
-			game.UpscreenClose();
+			game.LookClose();
 			game.BackBtnAction();
 			StartCoroutine(ButtonLimiter());
 		}

@@ -31,7 +31,15 @@ public class Manager04:GameManager
         // The base setup must finish before the move tool is shown, because ui is used here.
         yield return StartCoroutine(base.Start());
 
+        yield return StartCoroutine(MainFadeIn(1.5f));
+
+        ui.tool.top.obj.SetActive(true);
+        ui.tool.bottom.obj.SetActive(true);
         ui.tool.move.obj.SetActive(true);
+        screen.blocker.SetActive(false);
+
+        AdManager.Instance.BannerShow("上段バナー");
+        AdManager.Instance.BannerShow("下段バナー");
     }
 
 
@@ -129,7 +137,7 @@ public class Manager04:GameManager
         }
 
         ItemGet(11, "on");
-        UpscreenShow(string.Empty);
+        UpscreenShow("item_chocomold_01");
         SetLookData();
         PlayerPrefs.SetString("item11", "get");
     }
@@ -149,7 +157,7 @@ public class Manager04:GameManager
     public void GetMold_02()
     {
         ItemGet(12, "on");
-        UpscreenShow(string.Empty);
+        UpscreenShow("item_chocomold_02");
         SetLookData();
         PlayerPrefs.SetString("item12", "get");
     }
@@ -171,7 +179,7 @@ public class Manager04:GameManager
     {
         fridge_mold_02.SetActive(false);
         ItemGet(13, "on");
-        UpscreenShow(string.Empty);
+        UpscreenShow("item_alpha_01");
         SetLookData();
         PlayerPrefs.SetString("item13", "get");
     }
@@ -218,7 +226,7 @@ public class Manager04:GameManager
     public void GetSponge_01()
     {
         ItemGet(14, "on");
-        UpscreenShow(string.Empty);
+        UpscreenShow("item_sponge_01");
         SetLookData();
         PlayerPrefs.SetString("item14", "get");
     }

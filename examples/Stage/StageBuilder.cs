@@ -93,6 +93,12 @@ public static class StageBuilder
 		{
 			EngineLoop.Find(name).AddComponent<Collider>().size = new Vector3(50f, 50f, 1f);
 		}
+		var drug = EngineLoop.Find("Drug").GetComponent<Drug>();
+		drug.limit_on = true;
+		drug.limit_min = drug.transform.position - new Vector3(20f, 20f, 0f);
+		drug.limit_max = drug.transform.position + new Vector3(20f, 20f, 0f);
+		EngineLoop.Find("GameInterstatial").GetComponent<GameInterstatial>().InterstitialType
+			= AdInterstitialType.Nend | AdInterstitialType.Imobile | AdInterstitialType.Zucks;
 		EngineLoop.Find("DrugObjectRotation").GetComponent<DrugObjectRotation>().speed = 1f;
 		EngineLoop.Find("ShakeScreen").GetComponent<ShakeScreen>().shake_position = new Vector3(5f, 0f, 0f);
 		var front = EngineLoop.Find("RenderFrontThanNGUI");
@@ -383,7 +389,7 @@ public static class StageBuilder
 					obj.AddComponent<UIAnchor>();
 					if (!obj.name.Contains("move") && !obj.name.Contains("action"))
 					{
-						Fade(obj, new Color(1f, 1f, 1f, 0f), Color.white);
+						Fade(obj, new Color(1f, 1f, 1f, 0f), Color.white).GetComponent<UISprite>().color = Color.white;
 					}
 				}
 				break;

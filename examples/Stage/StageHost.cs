@@ -2,6 +2,7 @@
 // taps, drags and button presses into what the engine would deliver.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -150,7 +151,12 @@ public static class StageHost
 				+ (slot.Find("ItemSelect").gameObject.activeSelf ? "*" : string.Empty));
 		}
 		text.Append("  selected: " + Or(stage.item.item_state) + "\n");
-		text.Append("name: " + Or(ui.tool.bottom.name_labels.text) + "\n");
+		var portraits = new List<string>();
+		foreach (var chara in ui.chara.setting)
+		{
+			portraits.AddRange(new[] { chara.left, chara.right, chara.center }.Where(one => one != null && one.enabled).Select(one => chara.name + " " + one.name.Split('.').Last()));
+		}
+		text.Append("name: " + Or(ui.tool.bottom.name_labels.text) + "  portraits: " + Or(string.Join(", ", portraits)) + "\n");
 		text.Append("text: " + Or(ui.text.text_labels.text).Replace("\n", "\\n") + "\n");
 		text.Append("log: " + Or(ui.log.label_log.text).Replace("\n", "\\n") + "\n");
 		text.Append("panels:" + (ui.menu.obj.activeSelf ? " menu (stage " + ui.menu.st_num_10.text + ui.menu.st_num_01.text + ")" : string.Empty) + (ui.menu.hint_popup.activeSelf ? " hint-popup" : string.Empty)

@@ -95,12 +95,9 @@ public class GimmickTests : StageTest
 
 		StageHost.Drag("Drug", 4f, 2f);
 		Assert.Equal(start + new Vector3(4f, 2f, 0f), drug.transform.position);
-		var limited = drug.GetComponent<Drug>();
-		limited.limit_on = true;
-		limited.limit_min = start;
-		limited.limit_max = start + new Vector3(5f, 5f, 0f);
-		StageHost.Drag("Drug", 4f, -8f);
-		Assert.Equal(start + new Vector3(5f, 0f, 0f), drug.transform.position);
+		StageHost.Drag("Drug", 300f, -300f);
+		Assert.Equal(drug.GetComponent<Drug>().limit_max.x, drug.transform.position.x);
+		Assert.Equal(drug.GetComponent<Drug>().limit_min.y, drug.transform.position.y);
 
 		StageHost.Drag("DrugObjectRotation", 4f, 2f);
 		var turned = Obj("DrugObjectRotation.drag_target").transform.localEulerAngles;

@@ -13,6 +13,7 @@ public class StageTests : StageTest
 		Assert.Equal(0, game.screen.now_staget);
 		Assert.Equal(0f, game.ui.fade.obj.GetComponent<UISprite>().color.a, 3);
 		Assert.True(game.ui.tool.top.obj.activeSelf && game.ui.tool.bottom.obj.activeSelf && game.ui.tool.move.obj.activeSelf);
+		Assert.Equal(1f, game.ui.tool.top.obj.GetComponent<UISprite>().color.a);
 		Assert.False(game.screen.blocker.activeSelf);
 		Assert.Contains("ad: banner 上段バナー shown", Output);
 		Assert.Contains("ad: banner 下段バナー shown", Output);
@@ -155,6 +156,7 @@ public class StageTests : StageTest
 		Assert.Contains("sound: all paused", Output);
 		EngineLoop.SendAll("OnApplicationPause", false);
 		Assert.Contains("ad: full-screen ad", Output);
+		Assert.Contains("ad: nend interstitial shown", Output);
 		Assert.True(Output.IndexOf("ad: full-screen ad") < Output.IndexOf("sound: all resumed"));
 
 		AdInterstitial.IsAd = false;
@@ -327,6 +329,9 @@ public class StageTests : StageTest
 	{
 		var game = Load<Manager04>("Stage04");
 		Assert.Equal(4, GameEngine.stage_num);
+		Assert.Equal(0f, game.ui.fade.obj.GetComponent<UISprite>().color.a, 3);
+		Assert.True(game.ui.tool.top.obj.activeSelf && game.ui.tool.bottom.obj.activeSelf && !game.screen.blocker.activeSelf);
+		Assert.Contains("ad: banner 上段バナー shown", Output);
 		game.ItemGet(10);
 
 		for (int i = 0; i < 4; i++)
@@ -334,8 +339,10 @@ public class StageTests : StageTest
 			Call("Manager04", "UseDriver_01", i.ToString());
 		}
 		Assert.Equal(11, game.item.box_state[0]);
+		Assert.Equal("item_chocomold_01", game.up_screen.now_up);
 		Call("Manager04", "UseMold_01");
 		Assert.Equal(12, game.item.box_state[0]);
+		Assert.Equal("item_chocomold_02", game.up_screen.now_up);
 		Call("Manager04", "UseMold_02");
 		Assert.True(game.fridge_mold_01.activeSelf);
 		for (int i = 0; i < 3; i++)
@@ -344,8 +351,11 @@ public class StageTests : StageTest
 		}
 		Assert.True(game.fridge_mold_02.activeSelf && !game.fridge_mold_01.activeSelf);
 		Call("Manager04", "GetAlphaChoco_01");
+		Assert.Equal("item_alpha_01", game.up_screen.now_up);
 		Call("Manager04", "UseAlphaChoco_01");
 		Assert.Equal("use", PlayerPrefs.GetString("item13"));
+		Call("Manager04", "GetSponge_01");
+		Assert.Equal("item_sponge_01", game.up_screen.now_up);
 
 		TapAll("St04_Btn_Alpha_3", "St04_Btn_Alpha_1", "St04_Btn_Alpha_4", "St04_Btn_Alpha_2");
 		Assert.Equal("clear", PlayerPrefs.GetString("shelfinput"));

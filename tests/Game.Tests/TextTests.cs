@@ -36,6 +36,10 @@ public class TextTests : StageTest
 		Assert.Equal("Line two,\nslowly said.", label.text);
 		Assert.True(game.ui.tool.action.btn_close.activeSelf);
 		Assert.Equal(1, game.up_text[0].text_num);
+
+		Call("ui", "BtnClose");
+		Assert.False(girl.left.enabled || owner.right.enabled);
+		Assert.Equal(string.Empty, game.up_screen.now_up);
 	}
 
 	[Fact]
