@@ -39,6 +39,7 @@ public class DrugRoll : MonoBehaviour {
 		Vector3 curScreenPoint = new Vector3 (Input.mousePosition.x,Input.mousePosition.y,screenPoint.z);
 		//実行時と現在の座標の差をとる
 		Vector3	m_CurPosition = curScreenPoint-screenPoint;
+		screenPoint = curScreenPoint;
 		//オブジェクト設定
 		float cax=roll_obj.transform.localEulerAngles.x;
 		float cay=roll_obj.transform.localEulerAngles.y;
@@ -47,8 +48,8 @@ public class DrugRoll : MonoBehaviour {
 		Ray ray=Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit=new RaycastHit();
 		// Rotation applies only while the pointer's ray hits a collider tagged "Touch". The delta
-		// is measured from the press, not the last frame, so 10 pixels with move_speed 0.5 rotates
-		// 5 degrees on every frame.
+		// is measured from the last frame, so 10 pixels with move_speed 0.5 rotates 5 degrees in
+		// all.
 		if(Physics.Raycast(ray,out hit,Mathf.Infinity)){
 			if(hit.collider.tag=="Touch"){
 		//移動する

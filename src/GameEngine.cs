@@ -157,7 +157,10 @@ public class GameEngine : MonoBehaviour {
 			up_text.RemoveAt(up_text.Count - 1);
 			var tmp_text = up_text[up_text.Count - 1];
 			UpscreenShow(tmp_text.up_name);
-			TextShow(tmp_text.text_event, tmp_text.text_num);
+			if (tmp_text.text_event != null)
+			{
+				TextShow(tmp_text.text_event, tmp_text.text_num);
+			}
 		}
 	}
 
@@ -355,7 +358,7 @@ public class GameEngine : MonoBehaviour {
 	public void MenuClose()
 	{
 		Singleton<AdManager>.Instance.BannerShow("上段バナー");
-		Singleton<AdManager>.Instance.BannerShow("下段バナー");
+		Singleton<AdManager>.Instance.BannerShow(up_screen.now_up == string.Empty ? "下段バナー" : "下段バナーUP");
 		Singleton<AdManager>.Instance.RectangleHide("レクタングル");
 
 		screen.blocker.SetActive(false);

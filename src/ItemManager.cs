@@ -104,8 +104,12 @@ public class ItemManager : MonoBehaviour
 		{
 			if (box_state[i] == item_num)
 			{
-				// Runs before box_state is reset, because ChangeItemState reads the slot's item.
-				ChangeItemState(i, "none");
+				// Runs before box_state is reset, because ChangeItemState reads the slot's item. Only
+				// the held item's slot drops the selection.
+				if (pre_item_state == i)
+				{
+					ChangeItemState(i, "none");
+				}
 				box_state[i] = -1;
 				item_sprite[i].enabled = false;
 				item_box[i].GetComponent<Collider2D>().enabled = false;

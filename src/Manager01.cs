@@ -1498,7 +1498,7 @@ public class Manager01 : GameManager
 			for (int i=0;i<up_suitcase_dial.Length;i++) {
 				up_suitcase_dial[i].enabled = false;
 			}
-			suidcase_dial_obj.SetActive (true);
+			suidcase_dial_obj.SetActive (false);
 			suitcase_open++;
 		}
 		

@@ -41,7 +41,7 @@ public class ShakeScreen : MonoBehaviour
 		// Switching to Once lets the looping tween end its current pass instead of stopping
 		// mid-swing.
 		tween.style = UITweener.Style.Once;
-		while(tween.enabled == false){
+		while(tween.enabled){
 			yield return null;
 		}
 	}

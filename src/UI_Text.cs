@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using System.Collections;
 using System.Collections.Generic;
@@ -110,7 +111,7 @@ public class UI_Text : MonoBehaviour {
 		float wait_time = this.default_wait;
 		for (int i = 0; i < scroll_text.Length; i++) {
 			if (text_completed == false) {
-				if (scroll_text [i] == '[') {
+				if (scroll_text [i] == '[' && scroll_text.IndexOf (']', i) != -1) {
 					string tag_text = scroll_text.Remove (0, i);
 					// The whole tag up to its "]" is consumed in one step, so it is never typed
 					// out or delayed.
@@ -120,7 +121,7 @@ public class UI_Text : MonoBehaviour {
 						// Keeps only digits and dots, so "[w0.3]" waits 0.3 s per character until
 						// "[/w]" restores 0.1 s. A failed parse sets the wait to 0.
 						Regex re = new Regex ("[^0-9.]");
-						float.TryParse (re.Replace (judge_text, string.Empty), out wait_time);
+						float.TryParse (re.Replace (judge_text, string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out wait_time);
 					} else if (judge_text.Contains ("[/w")) {
 						wait_time = this.default_wait;
 					} else {

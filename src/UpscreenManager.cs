@@ -93,8 +93,8 @@ public class UpscreenManager : MonoBehaviour
 	//*****************************
 	void UpscreenEnable(string screen_name)
 	{
-		var center_pos_x = this.gameObject.transform.localPosition.x;
-		var center_pos_y = this.gameObject.transform.localPosition.y;
+		var center_pos_x = this.gameObject.transform.position.x;
+		var center_pos_y = this.gameObject.transform.position.y;
 
 		for (int i = 0; i < objects.Count; i++)
 		{

@@ -105,7 +105,7 @@ public class GimmickTests : StageTest
 		Assert.Equal(356f, turned.y, 3);
 
 		StageHost.Drag("DrugRoll", 2f, 0f);
-		Assert.Equal(11f, Obj("DrugRoll.roll_obj").transform.localEulerAngles.x, 3);
+		Assert.Equal(2f, Obj("DrugRoll.roll_obj").transform.localEulerAngles.x, 3);
 		Obj("DrugRoll").GetComponent<DrugRoll>().Select_Axis = DrugRoll.Coordinate.None;
 		Tap("DrugRoll");
 		Assert.Equal(new Vector3(0f, 0f, 330f), Obj("DrugRoll.roll_obj").transform.eulerAngles);

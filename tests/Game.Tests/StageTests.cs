@@ -66,6 +66,11 @@ public class StageTests : StageTest
 
 		Call("Manager01", "GetTruffleChoco_01");
 		Assert.Equal("item_truffle_01", game.up_screen.now_up);
+		// Going back to a view without text shows it again.
+		Call("Manager01", "LookShow", "Common_Refrige", "intro");
+		Call("Manager01", "LookBack");
+		Assert.Equal("item_truffle_01", game.up_screen.now_up);
+		Assert.Empty(EngineLoop.Exceptions);
 		Call("ui", "BtnBack");
 		Assert.Equal("Common_Refrige", game.up_screen.now_up);
 		Call("ui", "BtnBack");

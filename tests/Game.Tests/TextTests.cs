@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -106,6 +107,12 @@ public class TextTests : StageTest
 		Call("ui", "BtnTap");
 		Assert.Equal("Take a [ff0000]red[-] apple, red, slowly.", label.text);
 		Assert.Equal(string.Empty, game.ui.log.label_log.text);
+
+		// A "[" with no "]" after it is typed as it is.
+		text_event.parameters[0] = new TextParameter { text = "a [b", character = SelectCharacter.Event };
+		var typed = Task.Run(() => { game.LookShow("Common_Refrige", text_event); Wait(1f); });
+		Assert.True(typed.Wait(5000), "the typing never ends");
+		Assert.Equal("a [b", label.text);
 	}
 
 	[Fact]
