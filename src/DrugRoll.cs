@@ -40,10 +40,6 @@ public class DrugRoll : MonoBehaviour {
 		//実行時と現在の座標の差をとる
 		Vector3	m_CurPosition = curScreenPoint-screenPoint;
 		screenPoint = curScreenPoint;
-		//オブジェクト設定
-		float cax=roll_obj.transform.localEulerAngles.x;
-		float cay=roll_obj.transform.localEulerAngles.y;
-		float caz=roll_obj.transform.localEulerAngles.z;
 		//ヒット判定
 		Ray ray=Camera.main.ScreenPointToRay(Input.mousePosition);
 		RaycastHit hit=new RaycastHit();

@@ -244,9 +244,8 @@ public class GameEngine : MonoBehaviour {
 	//*******************
 	public void TextChange()
 	{
-		// This is the same list as up_text, not a copy, and it must hold at least one entry.
-		var tmp_retrieve = up_text;
-		var tmp_text = tmp_retrieve[tmp_retrieve.Count - 1].text_event;
+		// up_text must hold at least one entry.
+		var tmp_text = up_text[up_text.Count - 1].text_event;
 
 		// A finished line moves on to the next one. An unfinished line is shown whole at once and
 		// the pointer stays put.

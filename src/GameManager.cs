@@ -132,8 +132,6 @@ public partial class GameManager : GameEngine
 	//****************
 	void StartLocationSet(int screen_num)
 	{
-		int stage = screen_num;
-
 		LocationMove("Screen_00");
 	}
 
@@ -177,7 +175,6 @@ public partial class GameManager : GameEngine
 
 	public virtual void LocationEvent(int screen_num)
 	{
-		int stage = screen_num;
 	}
 
 	//*************

@@ -240,8 +240,6 @@ public class Manager01 : GameManager
 	//場所イベント
 	public override void LocationEvent (int screen_num)
 	{
-		int num = screen_num;
-		
 		// fridge_mold_01 being active means the mold has been put in the fridge. The mold becomes
 		// tappable and the fridge close-up opens only on the fifth screen move after that.
 		// move_cnt keeps counting after 5, so the view opens once.
