@@ -217,7 +217,6 @@ public class Manager04:GameManager
 
 
 
-    static Dictionary<string, int> mo;
     public void BtnChoco_01Ng()
     {
 

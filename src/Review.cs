@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 public class Review : MonoBehaviour
 {
-	private static Dictionary<string,int> mf;
 	private string review_url;
 	private string asobi_url;
 
