@@ -615,8 +615,7 @@ public class GameEngine : MonoBehaviour {
 				string chara_name = ui.chara.CharacterName(tmp_chara);
 				name = chara_name + ":";
 			}
-			ui.log.label_log
-				.text = ui.log.label_log.text + name + "\n" + tmp_text + "\n\n";
+			ui.log.label_log.text = ui.log.label_log.text + name + "\n" + tmp_text + "\n\n";
 			log_limiter = false;
 		}
 	}
