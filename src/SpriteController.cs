@@ -9,7 +9,7 @@ public class SpriteController : MonoBehaviour
 	//差し替える画像を入れる
 	public List<Sprite> sprite;
 	//画像の名前を入れておく
-	private List<string> name = new List<string>();
+	private List<string> sprite_names = new List<string>();
 
 	//それぞれの型を入れるため
 	private SpriteRenderer unity_sprite;
@@ -28,7 +28,7 @@ public class SpriteController : MonoBehaviour
 
 		//差し替える画像の名前を記録
 		for(int i=0; i<sprite.Count; i++) {
-			name.Add(sprite[i].name);
+			sprite_names.Add(sprite[i].name);
 		}
 	}
 
@@ -38,7 +38,7 @@ public class SpriteController : MonoBehaviour
 		if(GetComponent<SpriteRenderer>() != null) {
 			// Linear search; with duplicate names the first match wins.
 			for(int i=0; i<sprite.Count; i++) {
-				if(name[i] == spritename) {
+				if(sprite_names[i] == spritename) {
 					unity_sprite.sprite = sprite[i];
 					return;
 				}
@@ -46,7 +46,7 @@ public class SpriteController : MonoBehaviour
 		}
 		else if(GetComponent<UI2DSprite>() != null) {
 			for(int i=0; i<sprite.Count; i++) {
-				if(name[i] == spritename) {
+				if(sprite_names[i] == spritename) {
 					ngui_sprite.sprite2D = sprite[i];
 					return;
 				}
@@ -84,14 +84,14 @@ public class SpriteController : MonoBehaviour
 			for(int i=0; i<sprite.Count; i++) {
 				// Matching is by name, so a sprite with the same name from elsewhere still returns
 				// its index here.
-				if(name[i] == unity_sprite.sprite.name) {
+				if(sprite_names[i] == unity_sprite.sprite.name) {
 					return i;
 				}
 			}
 		}
 		else if(GetComponent<UI2DSprite>()!=null) {
 			for(int i=0; i<sprite.Count; i++) {
-				if(name[i] == ngui_sprite.sprite2D.name) {
+				if(sprite_names[i] == ngui_sprite.sprite2D.name) {
 					return i;
 				}
 			}

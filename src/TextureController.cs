@@ -9,7 +9,7 @@ public class TextureController : MonoBehaviour
 	//差し替える画像を入れる。
 	public List<Texture> change_textures;	//差し替える画像
 	//画像の名前を入れておく
-	private List<string> name = new List<string>();
+	private List<string> texture_names = new List<string>();
 	//画像の差し替え先のマテリアルを入れる。
 	public Material myself;		//自分のマテリアル
 
@@ -17,15 +17,15 @@ public class TextureController : MonoBehaviour
 		//差し替える画像の名前を記録
 		for(int i=0; i<change_textures.Count; i++) {
 			// Names are taken once in Awake; later edits to change_textures are not reflected in
-			// name.
-			name.Add(change_textures[i].name);
+			// texture_names.
+			texture_names.Add(change_textures[i].name);
 		}
 	}
 
 	//使い方 char_Image.Change("Happy");
 	public void Change(string spritename) {
 		for(int i=0; i<change_textures.Count; i++) {
-			if( name[i] == spritename ) {
+			if( texture_names[i] == spritename ) {
 				// Setting mainTexture on a shared material changes every renderer that uses it.
 				myself.mainTexture = change_textures[i];
 				return;
@@ -49,7 +49,7 @@ public class TextureController : MonoBehaviour
 	public int GetNowSpriteNum() {
 		for(int i=0; i<change_textures.Count; i++) {
 			// Returns -1 when the current texture was set from outside this list.
-			if(name[i] == myself.mainTexture.name) {
+			if(texture_names[i] == myself.mainTexture.name) {
 				return i;
 			}
 		}
