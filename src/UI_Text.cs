@@ -35,7 +35,6 @@ public class UI_Text : MonoBehaviour {
 	}
 
 	public void TextSkipShow(UILabel label, TextEvent text_event, int text_num) {
-		List<string> temp_text = new List<string> ();
 		this.text_gimmic = string.Empty;
 		string rebuild_text = this.TextRebuild (text_event.parameters [text_num], true);
 		label.text = string.Empty;
